@@ -37,10 +37,10 @@ public class ScenaControler : MonoBehaviour
 				if (SceneManager.GetActiveScene ().name != "MainMenu") {
 						_menuManager.PlayOpenSingleAnimaton (blackCover.GetComponent<Animator> ());
 						if (SceneManager.GetActiveScene ().name == "EndMenu_1") {
-								if (PlayerPrefs.HasKey ("NextScene_6")) {
+								if (PlayerPrefs.HasKey ("NextScene_scene_6")) {
 										Image img = transform.Find ("MainMenu/BgIntro/Bg_EndStory").GetComponent<Image> ();
 										img.color = Color.white;
-										int nextSceneNum = PlayerPrefs.GetInt ("NextScene_6");
+										int nextSceneNum = int.Parse (PlayerPrefs.GetString ("NextScene_scene_6"));
 										if (nextSceneNum == 7) {
 												img.sprite = GlobalVariables.GetSpriteByName ("end_steven", "Texture/end_steven");
 												img.transform.Find ("B2/Lisce").gameObject.SetActive (true);
