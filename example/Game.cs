@@ -112,7 +112,7 @@ public static class Game
 		Text text = go.GetComponent<Text>();
 		Image image = go.GetComponent<Image>();
 		if (text != null && text.enabled && text.text != "") return text.text;
-		if (image != null && image.enabled && image.sprite != null) return "[" + image.sprite.name + "]";
+		if (image != null && image.enabled && image.sprite != null) return "[" + (string.IsNullOrEmpty(image.sprite.name) ? "picture" : image.sprite.name) + "]";
 		return null;
 	}
 
