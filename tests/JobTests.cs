@@ -191,10 +191,12 @@ public class JobTests : TestGame
 	}
 
 	[Fact]
-	public void StoryEnd_HidesNextOnTheLastLineThenShowsThePromotion()
+	public void NextChapterAndStoryEnd_TimerOpensChapterTwoWhoseLastLineHidesNextThenThePromotion()
 	{
-		Book.SetChaoterUnlockAtIndex(1);
-		ChooseEnglish();
+		PlayScene(2);
+		NextUntil("EndMenu_1");
+		Thread.Sleep(10000);
+		Game.Run(1.1f);
 		Tap("Chapter 2");
 		NextUntil("Welcome home");
 		Get<Button>("Canvas/Panel/Talk/ButtonNext").onClick.Invoke();
