@@ -162,11 +162,14 @@ public static class Scenes
 		actor.tag = name == "Me" ? "Left" : name.StartsWith("Narator") ? "Center" : "Right";
 		actor.AddComponent<AnimationEventController>();
 		Add<Image>(path + "/emotion");
-		Me(path);
 		Obj(path + "/HolderTexBox/PositionTexBox");
-		Add<Animator>(path + "/HolderTexBox/Cloud");
-		Add<Animator>(path + "/HolderTexBox/Image/Shadow");
-		Add<Animator>(path + "/HolderTexBox/Image/Shadow/Mic");
+		if (!name.StartsWith("Narator"))
+		{
+			Me(path);
+			Add<Animator>(path + "/HolderTexBox/Cloud");
+		}
+		if (name == "Narator") Add<Animator>(path + "/HolderTexBox/Image/Shadow/Mic");
+		if (name == "Narator_SchoolBell") Add<Animator>(path + "/HolderTexBox/Image/Shadow");
 		if (name == "Narator_Clock")
 		{
 			Add<Animator>(path + "/HolderTexBox/Image/Shadow/Clock");

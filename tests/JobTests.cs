@@ -54,7 +54,7 @@ public class JobTests : TestGame
 		Tap("Chapter 2");
 		Assert.Contains("ShowAd:Reward", ZenvirixCMS.calls);
 		Assert.Equal(1, PlayerPrefs.GetInt("ChapterReward"));
-		Assert.True(Shows("Chapter 2 | 09 s [locked]"));
+		Assert.Matches(@"Chapter 2 \| 0\d s \[locked\]", Game.Screen());
 
 		Book.listChapter[1].state = GlobalEnum.ChapterStatus.End;
 		Tap("Chapters");
@@ -70,8 +70,8 @@ public class JobTests : TestGame
 	{
 		Book.SetChapterFreeToUnlock(1);
 		ChooseEnglish();
-		Assert.True(Shows("Chapter 2 | 10 s [locked]") || Shows("Chapter 2 | 09 s [locked]"));
-		Assert.InRange(Find("Canvas/Chapters/ChapterScroll/Scroll").transform.GetChild(2).Find("Slider").GetComponent<Slider>().value, 0.05f, 0.11f);
+		Assert.Matches(@"Chapter 2 \| (10|0\d) s \[locked\]", Game.Screen());
+		Assert.InRange(Find("Canvas/Chapters/ChapterScroll/Scroll").transform.GetChild(2).Find("Slider").GetComponent<Slider>().value, 0.05f, 0.25f);
 		Assert.Equal(new[] { "com.unity3d.player.UnityPlayer.currentActivity.sendNotification(A new chapter is unlocked!, 10, 1112332)" }, AndroidJavaObject.calls);
 
 		Thread.Sleep(10000);

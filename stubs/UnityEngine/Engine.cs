@@ -262,7 +262,7 @@ namespace UnityEngine
 					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					object value = f.GetValue(from);
 					if (value is Object o && map.ContainsKey(o)) value = map[o];
-					else if (value is UnityEventBase) value = Activator.CreateInstance(value.GetType());
+					else if (value is UnityEventBase e) value = e.CopyPersistent();
 					else if (value is Array a) value = a.Clone();
 					else if (value is IList || value is IDictionary) value = Activator.CreateInstance(value.GetType(), value);
 					f.SetValue(to, value);

@@ -20,6 +20,14 @@ namespace UnityEngine.Events
 		public void SetPersistentListenerState(int index, UnityEventCallState state) { persistent[index] = new KeyValuePair<System.Delegate, UnityEventCallState>(persistent[index].Key, state); }
 		public void RemoveAllListeners() { runtime.Clear(); }
 
+		/// <summary>What Instantiate keeps of an event: the Inspector's listeners, not the runtime ones.</summary>
+		internal UnityEventBase CopyPersistent()
+		{
+			UnityEventBase copy = (UnityEventBase)System.Activator.CreateInstance(GetType());
+			copy.persistent.AddRange(persistent);
+			return copy;
+		}
+
 		protected IEnumerable<System.Delegate> Calls()
 		{
 			return persistent.Where(p => p.Value != UnityEventCallState.Off).Select(p => p.Key).Concat(runtime).ToList();
