@@ -243,7 +243,8 @@ public static class Scenes
 
 	static T Add<T>(string path) where T : Component
 	{
-		return Obj(path).GetComponent<T>() ?? Obj(path).AddComponent<T>();
+		GameObject go = Obj(path);
+		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
 	/// <summary>An animated object; closed until MenuManager opens it.</summary>

@@ -56,17 +56,19 @@ namespace UnityEngine
 			building++;
 			try { build(); }
 			finally { building--; }
-			if (building == 0) AwakeAll();
+			AwakeAll();
 		}
 
 		internal static void Created(MonoBehaviour mb)
 		{
 			pendingAwake.Add(mb);
-			if (building == 0 && mb.gameObject.activeInHierarchy) AwakeAll();
+			AwakeAll();
 		}
 
-		static void AwakeAll()
+		/// <summary>Awake for the waiting components of active objects; none while a scene is being built.</summary>
+		internal static void AwakeAll()
 		{
+			if (building > 0) return;
 			foreach (MonoBehaviour mb in pendingAwake.ToList())
 			{
 				if (mb.destroyed || mb.awoken || !mb.gameObject.activeInHierarchy) continue;
@@ -74,11 +76,6 @@ namespace UnityEngine
 				pendingAwake.Remove(mb);
 				Call(mb, "Awake", null);
 			}
-		}
-
-		internal static void AwakePending(GameObject go)
-		{
-			if (building == 0) AwakeAll();
 		}
 
 		internal static void LoadScene(string name) { pendingScene = name; }

@@ -79,7 +79,7 @@ namespace UnityEngine
 		{
 			if (active == value) return;
 			active = value;
-			if (value && activeInHierarchy) Engine.AwakePending(this);
+			if (value && activeInHierarchy) Engine.AwakeAll();
 		}
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
@@ -214,7 +214,7 @@ namespace UnityEngine
 			parentTransform = newParent;
 			if (newParent != null) newParent.children.Add(this);
 			else { gameObject.scene = Engine.activeScene; Engine.roots.Add(gameObject); }
-			if (!wasActive && gameObject.activeInHierarchy) Engine.AwakePending(gameObject);
+			if (!wasActive && gameObject.activeInHierarchy) Engine.AwakeAll();
 		}
 
 		public Transform Find(string path)
