@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of shared/PLAN.md, played through the example's scenes.</summary>
+/// <summary>One test for each of the game's jobs, played through the example's scenes.</summary>
 public class JobTests : TestGame
 {
 	[Fact]

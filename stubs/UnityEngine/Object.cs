@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's scripting API (UnityEngine.dll): objects, components, hierarchy.
-// Only what the game's scripts, the example host and the tests call; see shared/PLAN.md.
+// Only what the game's scripts, the example host and the tests call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
