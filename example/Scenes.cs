@@ -124,7 +124,7 @@ public static class Scenes
 		Add<Animator>("Canvas/Panel/ImageHolder");
 
 		foreach (string name in GlobalVariables.storyBook.dicActorsData.Keys) Actor(name);
-		Me("Canvas/Panel/Talk/Me_Michael");
+		foreach (string partner in new[] { "Michael", "Steven", "Andrew" }) Me("Canvas/Panel/Talk/Me_" + partner);
 		foreach (string prop in props) Obj("Canvas/Panel/Talk/" + prop);
 		Add<Animator>("Canvas/Panel/Talk/BasketballMoving/Ball");
 		Add<ParticleSystem>("Canvas/Panel/Talk/Particle/Effect");

@@ -143,13 +143,13 @@ public class JobTests : TestGame
 		act("Rain", new[] { "Off" });
 		act("LightRoom", new[] { "Off" });
 		act("Particle", new[] { "Off" });
-		act("MichaelKiss", new[] { "Kiss" });
+		act("StevenKiss", new[] { "Kiss" });
 		Get<ActorManager>("Aplikacija").CheckFinishChoiceser();
 		Assert.True(Find("Canvas/Panel/Talk/PaperFlaying").activeSelf);
 		Assert.Null(Find("Canvas/Panel/Image/Rain"));
 		Assert.Equal(0.25882354f, Get<Image>("Canvas/Panel/Image").color.r);
 		Assert.False(Get<ParticleSystem>("Canvas/Panel/Talk/Particle/Effect").enableEmission);
-		Assert.Equal(1, Get<Animator>("Canvas/Panel/Talk/Me_Michael").GetInteger("mode"));
+		Assert.Equal(1, Get<Animator>("Canvas/Panel/Talk/Me_Steven").GetInteger("mode"));
 
 		act("SoundOn", new[] { "PartyMusic" });
 		Assert.Equal("ZurkaMusic", Get<AudioSource>("Canvas").clip.name);
