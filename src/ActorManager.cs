@@ -357,8 +357,8 @@ public class ActorManager : MonoBehaviour {
             Transform hairFolder;
 
             // Iza
-            if (actorName == "MeMichael") {
-                hairFolder = GameObject.Find("Canvas/Panel/Talk/Me_Michael/You/Kosa_Iza").transform;
+            if (actorName == "MeMichael" || actorName == "MeSteven" || actorName == "MeAndrew") {
+                hairFolder = GameObject.Find("Canvas/Panel/Talk/Me_" + actorName.Substring(2) + "/You/Kosa_Iza").transform;
             }
             else {
                 GlobalVariables.storyBook.dicActorsData[actorName].hair = typeHair;
@@ -383,8 +383,8 @@ public class ActorManager : MonoBehaviour {
             }
 
             // Ispred
-            if (actorName == "MeMichael") {
-                hairFolder = GameObject.Find("Canvas/Panel/Talk/Me_Michael/You/Image/Kosa_Ispred").transform;
+            if (actorName == "MeMichael" || actorName == "MeSteven" || actorName == "MeAndrew") {
+                hairFolder = GameObject.Find("Canvas/Panel/Talk/Me_" + actorName.Substring(2) + "/You/Image/Kosa_Ispred").transform;
             }
             else {
                 hairFolder = dicActors[actorName].transform.Find("Kosa_Ispred");
@@ -409,9 +409,11 @@ public class ActorManager : MonoBehaviour {
             Debug.LogError("Ne postoji tip frizure : " + typeHair);
         }
 
-        // Always records typeHair as the player's hairstyle, whatever actorName is and whether the
-        // sprites were found.
-        GlobalVariables.SetMyHairstyle(typeHair);
+        // The player's saved hairstyle is updated only for "Me", and even when the sprites were not
+        // found.
+        if (actorName == "Me") {
+            GlobalVariables.SetMyHairstyle(typeHair);
+        }
     }
 
 
@@ -571,8 +573,8 @@ public class ActorManager : MonoBehaviour {
         this.animMode = animMode;
         if (animMode == "Move") {
             KissAnimation();
-            actor = "none";
-            animMode = "none";
+            this.actor = "none";
+            this.animMode = "none";
         }
     }
 

@@ -77,7 +77,7 @@ public class NotificationLogic : MonoBehaviour
 				if (dicNotifikacijeID.ContainsKey (text)) {
 						return dicNotifikacijeID [text];
 				}
-				return 1112350;
+				return 1112330;
 		}
 
 		private int getSecond (string text)
@@ -126,7 +126,7 @@ public class NotificationLogic : MonoBehaviour
 						Debug.Log ("Vec je podeseno vreme za chapter_" + chapterName);
 				} else {
 						SendNotification ("chapter" + chapterName, GetChapterDurationInSeconds (chapterName));
-						PlayerPrefs.SetString (keyCh, DateTime.Now.ToString ());
+						PlayerPrefs.SetString (keyCh, DateTime.Now.ToString (System.Globalization.CultureInfo.InvariantCulture));
 						PlayerPrefs.Save ();
 				}
 		}
@@ -137,7 +137,7 @@ public class NotificationLogic : MonoBehaviour
 				string keyCh = "Notify_Time_Chapter_" + chapterName;
 				if (PlayerPrefs.HasKey (keyCh)) {
 						string strDateTime = PlayerPrefs.GetString (keyCh);
-						DateTime dt = System.DateTime.Parse (strDateTime, null, System.Globalization.DateTimeStyles.None);
+						DateTime dt = System.DateTime.Parse (strDateTime, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
 						return dt;
 				} else {
 						SetChapterTime (chapterName);

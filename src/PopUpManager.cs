@@ -76,9 +76,9 @@ public class PopUpManager : MonoBehaviour
 			
 		} else {
 			ShowPopUpMenu ();
-			GetUrlTitle (appName);
-			GetUrlSprite (appName);
-			GetUrlLink (appName);
+			StartCoroutine (GetUrlTitle (appName));
+			StartCoroutine (GetUrlSprite (appName));
+			StartCoroutine (GetUrlLink (appName));
 			DisableAll ();
 			panelOtherPromotion.SetActive (true);
 			btnOtherPromotion.gameObject.SetActive (true);
@@ -87,30 +87,30 @@ public class PopUpManager : MonoBehaviour
 		}
 	}
 
-	public void GetUrlTitle (string appName)
+	public IEnumerator GetUrlTitle (string appName)
 	{	
 		WWW www = new WWW ("http://games.example/promotions/" + appName + "/" + LanguageManager.chosenLanguage + ".txt");
 		
-		while (!www.isDone) {
-			GetWWW (www);
+		yield return www;
+		if (www.error == null) {
+			textMessageOtherPromotion.text = www.text;
 		}
-		textMessageOtherPromotion.text = www.text;
+		www.Dispose ();
 		
 	
 	}
 
-	public void GetUrlSprite (string appName)
+	public IEnumerator GetUrlSprite (string appName)
 	{
 		WWW www = new WWW ("http://games.example/promotions/" + appName + "/ic_launcher.png");
-		while (!www.isDone) {
-			GetWWW (www);
-		}
+		yield return www;
+		string error = www.error;
 		
 		Texture2D tex = new Texture2D (140, 140);
 		www.LoadImageIntoTexture (tex);
 		www.Dispose ();
 		
-		if (tex != null) {
+		if (tex != null && error == null) {
 			Sprite sprite = new Sprite ();
 			sprite = Sprite.Create (tex, new Rect (0, 0, tex.width, tex.height), new Vector2 (0, 0));
 			GameObject gmo = transform.Find ("PanelOtherPromotion/PromotionOtherImage").gameObject;
@@ -119,19 +119,22 @@ public class PopUpManager : MonoBehaviour
 			
 		}
 	}
-	public void GetUrlLink (string appName)
+	public IEnumerator GetUrlLink (string appName)
 	{
 		WWW www = new WWW ("http://games.example/promotions/" + appName + "/link.txt");
-		while (!www.isDone) {
-			GetWWW (www);
+		yield return www;
+		if (www.error == null) {
+			linkPromotion = www.text;
 		}
-		linkPromotion = www.text;
+		www.Dispose ();
 		
 	}
 
 	public void OtherPromotion ()
 	{
-		Application.OpenURL (linkPromotion);
+		if (!string.IsNullOrEmpty (linkPromotion)) {
+			Application.OpenURL (linkPromotion);
+		}
 	}
 	public IEnumerator GetWWW (WWW www)
 	{

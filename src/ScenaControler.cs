@@ -17,6 +17,7 @@ public class ScenaControler : MonoBehaviour
 		{
 				if (!GlobalVariables.isFirstSceneLoaded && SceneManager.GetActiveScene ().name != "MainMenu") {
 						SceneManager.LoadScene ("MainMenu");
+						enabled = false;
 				} else {
 						_menuManager = this.gameObject.GetComponent<MenuManager> ();
 						if (SceneManager.GetActiveScene ().name != "MainMenu") {

@@ -152,8 +152,7 @@ public class Scroll : MonoBehaviour {
 	public void ScrollToPosition () {
 		int i = -1;
 		// checking if it is int
-		int.TryParse (tempNameScrollTo, out i);
-		if (i > -1) {
+		if (int.TryParse (tempNameScrollTo, out i) && i > -1) {
 			float spacing = transform.GetComponent<HorizontalLayoutGroup> ().spacing;
 			float left = transform.GetComponent<HorizontalLayoutGroup>().padding.left;
 			// Items before the target are laid out to its left, so each one moves the list left by

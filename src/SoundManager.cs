@@ -144,6 +144,9 @@ public class SoundManager : MonoBehaviour {
         PlayerPrefs.SetInt("SoundOn", 0);
         PlayerPrefs.Save();
         CheckBackgroundMusic();
+        foreach (Transform effect in clock.transform.parent) {
+            StopOnObject(effect.gameObject);
+        }
     }
     public static void SoundOn() {
         soundOn = true;
@@ -594,9 +597,7 @@ public class SoundManager : MonoBehaviour {
             childSource.GetComponent<AudioSource>().Play();
 		}
 	public static void StopOnObject(GameObject childSource) {
-		// Stop is also skipped while sound is off, so any source that is still playing is left
-		// playing.
-		if (childSource.GetComponent<AudioSource>() != null && soundOn)
+		if (childSource.GetComponent<AudioSource>() != null)
             childSource.GetComponent<AudioSource>().Stop();
     }
 }

@@ -394,6 +394,7 @@ public class StoryManager : MonoBehaviour {
 		GameObject go = GameObject.Find("Canvas/Panel/Talk/Particle");
 		if (onOff == "On") {
 			go.SetActive(true);
+			go.GetComponentInChildren<ParticleSystem>().enableEmission = true;
 		} else {
 			// Turning off only stops new particles, so those already emitted can fade out instead
 			// of vanishing.

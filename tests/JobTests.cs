@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -33,6 +34,11 @@ public class JobTests : TestGame
 		// Chapter 2 (300 wide, spacing 20, left padding 10) is the last open one: 10 - 320 + 20 - 75.
 		Assert.Equal(-365, Get<RectTransform>("Canvas/Chapters/ChapterScroll/Scroll").anchoredPosition.x);
 		Assert.Contains("AddToScrollUI:Scroll:2", NativeManager.calls);
+
+		Restart();
+		Book.listChapter[0].state = GlobalEnum.ChapterStatus.Lock;
+		Tap("Chapters");
+		Assert.Equal(0, Get<RectTransform>("Canvas/Chapters/ChapterScroll/Scroll").anchoredPosition.x);
 	}
 
 	[Fact]
@@ -135,6 +141,10 @@ public class JobTests : TestGame
 
 		act("ChangeClothes", new[] { "Casual" });
 		act("ChangeHairstyle", new[] { "Ponytail" });
+		Get<ActorManager>("Aplikacija").ChangeHairStyle("Ponytail", "MeSteven");
+		act("ChangeHairstyleOther", new[] { "Straight", "Steven" });
+		Assert.Equal("Ponytail", GlobalVariables.strMyHairstyle);
+		Assert.True(Get<Image>("Canvas/Panel/Talk/Me_Steven/You/Image/Kosa_Ispred/Ponytail").enabled);
 		Assert.Equal("Me_Casual", Get<Image>("Canvas/Panel/Talk/Actor_Me/Telo").sprite.name);
 		Assert.Equal("Me_HairFront_Ponytail", Get<Image>("Canvas/Panel/Talk/Actor_Me/Kosa_Ispred/Ponytail").sprite.name);
 		Assert.False(Get<Image>("Canvas/Panel/Talk/Actor_Me/Kosa_Ispred/Straight").enabled);
@@ -226,7 +236,9 @@ public class JobTests : TestGame
 	public void Sound_SwitchIsSavedAndEffectsAndMusicFollowIt()
 	{
 		PlayScene(0);
+		Assert.True(Get<AudioSource>("SoundManager/Bell").isPlaying);
 		Tap("Sound");
+		Assert.False(Get<AudioSource>("SoundManager/Bell").isPlaying);
 		Assert.False(Get<AudioSource>("Canvas").enabled);
 		SoundManager.SoundAction("DoorBell");
 		Assert.False(Get<AudioSource>("SoundManager/DoorBell").isPlaying);
@@ -302,7 +314,14 @@ public class JobTests : TestGame
 		Assert.True(Shows("Try our elf adventure story!"));
 		Tap("Close");
 
-		Game.Command("promo starcastle");
+		Game.Command("promo nosuchapp");
+		Assert.False(Shows("Not found"));
+		Tap("Get it");
+		Assert.Null(Application.lastOpenedURL);
+
+		Get<PopUpManager>("Canvas/PopUp").ShowPromotion("starcastle");
+		Assert.False(Shows("Play Star Castle!"));
+		Game.Run(1);
 		Assert.True(Shows("Play Star Castle!"));
 		Assert.Equal(140, Get<Image>("Canvas/PopUp/PanelOtherPromotion/PromotionOtherImage").sprite.texture.width);
 		Tap("Get it");
@@ -328,6 +347,13 @@ public class JobTests : TestGame
 		Assert.Equal(new[] {
 			"com.unity3d.player.UnityPlayer.currentActivity.sendNotification(A new chapter is unlocked!, 60, 1112333)",
 			"com.unity3d.player.UnityPlayer.currentActivity.cancelNotification(1112333)" }, AndroidJavaObject.calls);
+
+		CultureInfo locale = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("fa-IR");
+		notifications.SetChapterTime("4");
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		try { Assert.InRange(notifications.CheckChapterTime("4"), 55, 60); }
+		finally { CultureInfo.CurrentCulture = locale; }
 	}
 
 	[Fact]
