@@ -250,7 +250,7 @@ public class ActorManager : MonoBehaviour {
         string momRootPath = "Texture/girl_texture";
 
         // Pokusaj sa default
-        if (actorName == "Me") {
+        if (actorName == "Me" || actorName == "MeMichael" || actorName == "MeSteven" || actorName == "MeAndrew") {
             if (typeClothe == "Christmas" ||
                 typeClothe == "Sweater" ||
                 typeClothe == "Jacket" ||
@@ -334,10 +334,10 @@ public class ActorManager : MonoBehaviour {
 
         Sprite sprite_tex_back = null;
         Sprite sprite_tex_front = null;
-        // "Prom" hair is stored in a separate folder. It is girl_texture1 for "Me" and
-        // other_texture2 for everyone else.
+        // "Prom" hair is stored in a separate folder. It is girl_texture1 for "Me" and its pair
+        // objects, and other_texture2 for everyone else.
         if (typeHair == "Prom") {
-            if (actorName == "Me") {
+            if (name_me == "Me") {
                 sprite_tex_back = GlobalVariables.GetSpriteByName(name_me + "_HairBack_" + typeHair, "Texture/girl_texture1");
                 sprite_tex_front = GlobalVariables.GetSpriteByName(name_me + "_HairFront_" + typeHair, "Texture/girl_texture1");
             }
@@ -667,7 +667,7 @@ public class ActorManager : MonoBehaviour {
     }
 
     public void FlowerAnimation() {
-        GameObject.Find("Canvas/Panel/Talk/Flower_" + actor).SetActive(true);
+        GameObject.Find("Canvas/Panel/Talk").transform.Find("Flower_" + actor).gameObject.SetActive(true);
         GameObject.Find("Canvas/Panel/Talk/Flower_" + actor).transform.SetAsLastSibling();
     }
 

@@ -288,7 +288,7 @@ public class StoryManager : MonoBehaviour {
 	}
 
 	public void BallSetActive(string active){
-		GameObject goBall = GameObject.Find("Canvas/Panel/Talk/BasketballMoving");
+		GameObject goBall = GameObject.Find("Canvas/Panel/Talk").transform.Find("BasketballMoving").gameObject;
 		goBall.SetActive((active == "On") ? true : false);
 	}
 
@@ -303,7 +303,7 @@ public class StoryManager : MonoBehaviour {
 	}
 
 	public void MomentAnimationStay(string active){
-		GameObject goMoment = GameObject.Find("Canvas/Panel/Talk/MomentStay");
+		GameObject goMoment = GameObject.Find("Canvas/Panel/Talk").transform.Find("MomentStay").gameObject;
 		goMoment.SetActive((active == "On") ? true : false);
 	}
 
@@ -329,34 +329,34 @@ public class StoryManager : MonoBehaviour {
 	}
 
 	public void Blindfold(string active){
-		GameObject go = GameObject.Find("Canvas/Panel/Talk/Actor_Me/blindfold");
+		GameObject go = GameObject.Find("Canvas/Panel/Talk/Actor_Me").transform.Find("blindfold").gameObject;
 		go.SetActive((active == "On") ? true : false);
 	}
 
 	public void BirthdayHat(string actor, string active) {
 		switch (actor) {
 		case "Ellen":
-			GameObject goE = GameObject.Find("Canvas/Panel/Talk/Actor_Ellen/Hat");
+			GameObject goE = GameObject.Find("Canvas/Panel/Talk/Actor_Ellen").transform.Find("Hat").gameObject;
 			goE.SetActive((active == "On") ? true : false);
 			break;
 		case "Peter":
-			GameObject goP = GameObject.Find("Canvas/Panel/Talk/Actor_Peter/Hat");
+			GameObject goP = GameObject.Find("Canvas/Panel/Talk/Actor_Peter").transform.Find("Hat").gameObject;
 			goP.SetActive((active == "On") ? true : false);
 			break;
 		case "George":
-			GameObject goG = GameObject.Find("Canvas/Panel/Talk/Actor_George/Hat");
+			GameObject goG = GameObject.Find("Canvas/Panel/Talk/Actor_George").transform.Find("Hat").gameObject;
 			goG.SetActive((active == "On") ? true : false);
 			break;
 		case "Luke":
-			GameObject goL = GameObject.Find("Canvas/Panel/Talk/Actor_Luke/Hat");
+			GameObject goL = GameObject.Find("Canvas/Panel/Talk/Actor_Luke").transform.Find("Hat").gameObject;
 			goL.SetActive((active == "On") ? true : false);
 			break;
 		case "Scarlett":
-			GameObject goS = GameObject.Find("Canvas/Panel/Talk/Actor_Scarlett/Hat");
+			GameObject goS = GameObject.Find("Canvas/Panel/Talk/Actor_Scarlett").transform.Find("Hat").gameObject;
 			goS.SetActive((active == "On") ? true : false);
 			break;
 		case "Steve":
-			GameObject goSt = GameObject.Find("Canvas/Panel/Talk/Actor_Steve/Hat");
+			GameObject goSt = GameObject.Find("Canvas/Panel/Talk/Actor_Steve").transform.Find("Hat").gameObject;
 			goSt.SetActive((active == "On") ? true : false);
 			break;
 		default:
@@ -366,17 +366,17 @@ public class StoryManager : MonoBehaviour {
 	}
 
 	public void Rain(string active){
-		GameObject goRain = GameObject.Find("Canvas/Panel/Image/Rain");
+		GameObject goRain = GameObject.Find("Canvas/Panel/Image").transform.Find("Rain").gameObject;
 		goRain.SetActive((active == "On") ? true : false);
 	}
 
 	public void HeavyRain(string active){
-		GameObject goRain = GameObject.Find("Canvas/Panel/Image/HeavyRain");
+		GameObject goRain = GameObject.Find("Canvas/Panel/Image").transform.Find("HeavyRain").gameObject;
 		goRain.SetActive((active == "On") ? true : false);
 	}
 
 	public void DreamSequence(string active){
-		GameObject goRain = GameObject.Find("Canvas/Panel/Image/WhiteSmoke");
+		GameObject goRain = GameObject.Find("Canvas/Panel/Image").transform.Find("WhiteSmoke").gameObject;
 		goRain.SetActive((active == "On") ? true : false);
 	}
 

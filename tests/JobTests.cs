@@ -157,6 +157,8 @@ public class JobTests : TestGame
 		Get<ActorManager>("Aplikacija").CheckFinishChoiceser();
 		Assert.True(Find("Canvas/Panel/Talk/PaperFlaying").activeSelf);
 		Assert.Null(Find("Canvas/Panel/Image/Rain"));
+		act("Rain", new[] { "On" });
+		Assert.NotNull(Find("Canvas/Panel/Image/Rain"));
 		Assert.Equal(0.25882354f, Get<Image>("Canvas/Panel/Image").color.r);
 		Assert.False(Get<ParticleSystem>("Canvas/Panel/Talk/Particle/Effect").enableEmission);
 		Assert.Equal(1, Get<Animator>("Canvas/Panel/Talk/Me_Steven").GetInteger("mode"));
