@@ -132,7 +132,7 @@ public class ActorManager : MonoBehaviour {
                 else {
                     // Started by its string name, so renaming the coroutine breaks this call
                     // without a compile error.
-                    StartCoroutine("Test");
+                    StartCoroutine("CloseTextBox");
                 }
             }
             else {
@@ -143,7 +143,7 @@ public class ActorManager : MonoBehaviour {
         currentActor = name;
     }
 
-    IEnumerator Test() {
+    IEnumerator CloseTextBox() {
         yield return new WaitForSeconds(0.05f);
         _menuManager.PlayStopSingleAnimaton(_storyManager._textBox.GetComponent<Animator>());
     }

@@ -57,14 +57,14 @@ public class ScenaControler : MonoBehaviour
 								SetUnlockAll();
 
 						} else if (SceneManager.GetActiveScene ().name.Contains ("EndMenu_")) {
-								int oo = System.Int32.Parse (SceneManager.GetActiveScene ().name.Substring (8));
+								int chapterIndex = int.Parse (SceneManager.GetActiveScene ().name.Substring (8));
 								Transform gmb = transform.Find ("MainMenu/ButtonEmpty");
-								GlobalVariables.storyBook.SetChapterFreeToUnlock (oo);
+								GlobalVariables.storyBook.SetChapterFreeToUnlock (chapterIndex);
                 
 
 
 		
-								gmb.GetComponent<ScrolItemChapter> ().SetData (GlobalVariables.storyBook.listChapter [oo]);
+								gmb.GetComponent<ScrolItemChapter> ().SetData (GlobalVariables.storyBook.listChapter [chapterIndex]);
 								SetUnlockAll();
 						}
 		

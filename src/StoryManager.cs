@@ -376,8 +376,8 @@ public class StoryManager : MonoBehaviour {
 	}
 
 	public void DreamSequence(string active){
-		GameObject goRain = GameObject.Find("Canvas/Panel/Image").transform.Find("WhiteSmoke").gameObject;
-		goRain.SetActive((active == "On") ? true : false);
+		GameObject goSmoke = GameObject.Find("Canvas/Panel/Image").transform.Find("WhiteSmoke").gameObject;
+		goSmoke.SetActive((active == "On") ? true : false);
 	}
 
 	public void FlashlightAnimation(){
