@@ -51,17 +51,13 @@ public static class GlobalVariables
 		{
 		    storyBook.SetCurrentChapter(PlayerPrefs.GetInt("currentChapter"));
 
-		    int numScene = PlayerPrefs.GetInt("currentScene");
-		    storyBook.SetCurrentScene(numScene);
+		    storyBook.SetCurrentScene(PlayerPrefs.GetInt("currentScene"));
 
-		    numScene = PlayerPrefs.GetInt("currentStoryItem");
-		    storyBook.SetCurrentStoryItem(numScene);
+		    storyBook.SetCurrentStoryItem(PlayerPrefs.GetInt("currentStoryItem"));
 
-		    numScene = PlayerPrefs.GetInt("currentAnswer");
-		    storyBook.SetCurrentAnswerIndex(numScene);
+		    storyBook.SetCurrentAnswerIndex(PlayerPrefs.GetInt("currentAnswer"));
 
-		    numScene = PlayerPrefs.GetInt("currentLine");
-		    storyBook.SetCurrentLine(numScene);
+		    storyBook.SetCurrentLine(PlayerPrefs.GetInt("currentLine"));
 		}
 		
 		
@@ -611,7 +607,6 @@ public static class GlobalVariables
 
 	public static Texture2D GetTexture2D(string texName)
 	{
-		Texture2D myTexture2D = (Texture2D)Resources.Load("Textures/" + texName);
-		return myTexture2D;
+		return (Texture2D)Resources.Load("Textures/" + texName);
 	}
 }

@@ -137,8 +137,7 @@ public class NotificationLogic : MonoBehaviour
 				string keyCh = "Notify_Time_Chapter_" + chapterName;
 				if (PlayerPrefs.HasKey (keyCh)) {
 						string strDateTime = PlayerPrefs.GetString (keyCh);
-						DateTime dt = System.DateTime.Parse (strDateTime, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
-						return dt;
+						return DateTime.Parse (strDateTime, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
 				} else {
 						SetChapterTime (chapterName);
 						return DateTime.Now;

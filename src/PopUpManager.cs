@@ -111,11 +111,10 @@ public class PopUpManager : MonoBehaviour
 		www.Dispose ();
 		
 		if (tex != null && error == null) {
-			Sprite sprite = new Sprite ();
-			sprite = Sprite.Create (tex, new Rect (0, 0, tex.width, tex.height), new Vector2 (0, 0));
+			Sprite sprite = Sprite.Create (tex, new Rect (0, 0, tex.width, tex.height), new Vector2 (0, 0));
 			GameObject gmo = transform.Find ("PanelOtherPromotion/PromotionOtherImage").gameObject;
-			gmo.gameObject.GetComponent<Image> ().enabled = true;
-			gmo.gameObject.GetComponent<Image> ().sprite = sprite;
+			gmo.GetComponent<Image> ().enabled = true;
+			gmo.GetComponent<Image> ().sprite = sprite;
 			
 		}
 	}

@@ -178,7 +178,7 @@ public class ScrolItemChapter : ScrollItem<StoryChapter>
                         OnStatusChange ();
                 } else {
                         button.transform.Find ("Slider/TextTime").GetComponent<Text> ().text = nl.GetFormatedTime (sec);
-                        float sliderValue = 1 - ((float)sec / (float)nl.GetChapterDurationInSeconds (data.name));
+                        float sliderValue = 1 - ((float)sec / nl.GetChapterDurationInSeconds (data.name));
                         sliderValue = sliderValue < 0.05 ? 0.05f : sliderValue;
                         button.transform.Find ("Slider").GetComponent<Slider> ().value = sliderValue;
                         if (sec < 3600) {
