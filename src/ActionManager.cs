@@ -154,7 +154,7 @@ public class ActionManager : MonoBehaviour {
                 break;
                 case "ClockAnima":
                 // Only the exact text "On" starts the clock animation. Any other value stops it.
-                _actorManager.AnimationClock(action.listParameter[0] == "On" ? true : false);
+                _actorManager.AnimationClock(action.listParameter[0] == "On");
                 break;
 
                 // SCENA 11

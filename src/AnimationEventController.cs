@@ -92,7 +92,7 @@ public class AnimationEventController : MonoBehaviour {
     /// Animation events pass an int. 1 shows the current actor and any other value hides it.
     /// </summary>
     public void SetActiveCurrentActor(int isShow) {
-        _actorManager.ShowCurrentActor((isShow == 1 ? true : false));
+        _actorManager.ShowCurrentActor(isShow == 1);
     }
     #endregion
     #region Sounds

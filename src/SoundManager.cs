@@ -86,7 +86,7 @@ public class SoundManager : MonoBehaviour {
             if (PlayerPrefs.HasKey("SoundOn")) {
                 // A stored 0 means off; any other value means on. On first run there is no key, so
                 // sound starts on and that choice is saved.
-                soundOn = PlayerPrefs.GetInt("SoundOn") == 0 ? false : true;
+                soundOn = PlayerPrefs.GetInt("SoundOn") != 0;
                 CheckBackgroundMusic();
             } else {
                 SoundOn();

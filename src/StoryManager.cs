@@ -289,7 +289,7 @@ public class StoryManager : MonoBehaviour {
 
 	public void BallSetActive(string active){
 		GameObject goBall = GameObject.Find("Canvas/Panel/Talk").transform.Find("BasketballMoving").gameObject;
-		goBall.SetActive((active == "On") ? true : false);
+		goBall.SetActive(active == "On");
 	}
 
 	public void PaperAnimation(){
@@ -304,7 +304,7 @@ public class StoryManager : MonoBehaviour {
 
 	public void MomentAnimationStay(string active){
 		GameObject goMoment = GameObject.Find("Canvas/Panel/Talk").transform.Find("MomentStay").gameObject;
-		goMoment.SetActive((active == "On") ? true : false);
+		goMoment.SetActive(active == "On");
 	}
 
 	public void MomentAnimation(){
@@ -330,34 +330,34 @@ public class StoryManager : MonoBehaviour {
 
 	public void Blindfold(string active){
 		GameObject go = GameObject.Find("Canvas/Panel/Talk/Actor_Me").transform.Find("blindfold").gameObject;
-		go.SetActive((active == "On") ? true : false);
+		go.SetActive(active == "On");
 	}
 
 	public void BirthdayHat(string actor, string active) {
 		switch (actor) {
 		case "Ellen":
 			GameObject goE = GameObject.Find("Canvas/Panel/Talk/Actor_Ellen").transform.Find("Hat").gameObject;
-			goE.SetActive((active == "On") ? true : false);
+			goE.SetActive(active == "On");
 			break;
 		case "Peter":
 			GameObject goP = GameObject.Find("Canvas/Panel/Talk/Actor_Peter").transform.Find("Hat").gameObject;
-			goP.SetActive((active == "On") ? true : false);
+			goP.SetActive(active == "On");
 			break;
 		case "George":
 			GameObject goG = GameObject.Find("Canvas/Panel/Talk/Actor_George").transform.Find("Hat").gameObject;
-			goG.SetActive((active == "On") ? true : false);
+			goG.SetActive(active == "On");
 			break;
 		case "Luke":
 			GameObject goL = GameObject.Find("Canvas/Panel/Talk/Actor_Luke").transform.Find("Hat").gameObject;
-			goL.SetActive((active == "On") ? true : false);
+			goL.SetActive(active == "On");
 			break;
 		case "Scarlett":
 			GameObject goS = GameObject.Find("Canvas/Panel/Talk/Actor_Scarlett").transform.Find("Hat").gameObject;
-			goS.SetActive((active == "On") ? true : false);
+			goS.SetActive(active == "On");
 			break;
 		case "Steve":
 			GameObject goSt = GameObject.Find("Canvas/Panel/Talk/Actor_Steve").transform.Find("Hat").gameObject;
-			goSt.SetActive((active == "On") ? true : false);
+			goSt.SetActive(active == "On");
 			break;
 		default:
 			break;
@@ -367,17 +367,17 @@ public class StoryManager : MonoBehaviour {
 
 	public void Rain(string active){
 		GameObject goRain = GameObject.Find("Canvas/Panel/Image").transform.Find("Rain").gameObject;
-		goRain.SetActive((active == "On") ? true : false);
+		goRain.SetActive(active == "On");
 	}
 
 	public void HeavyRain(string active){
 		GameObject goRain = GameObject.Find("Canvas/Panel/Image").transform.Find("HeavyRain").gameObject;
-		goRain.SetActive((active == "On") ? true : false);
+		goRain.SetActive(active == "On");
 	}
 
 	public void DreamSequence(string active){
 		GameObject goSmoke = GameObject.Find("Canvas/Panel/Image").transform.Find("WhiteSmoke").gameObject;
-		goSmoke.SetActive((active == "On") ? true : false);
+		goSmoke.SetActive(active == "On");
 	}
 
 	public void FlashlightAnimation(){
